@@ -57,6 +57,7 @@ public static class Prefabs
             Node(dayBtns[i], "label");
             Node(dayBtns[i], "label (1)");
         }
+        // Slots 9 to 11 are the day buttons and 12 to 14 the objects holding their labels: the same objects here.
         attr.m_lstGameObj.AddRange(dayBtns);
         attr.m_lstGameObj.AddRange(dayBtns);
         foreach (GameObject dayBtn in dayBtns)
