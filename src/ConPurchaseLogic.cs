@@ -60,13 +60,14 @@ public class ConPurchaseLogic : ComponentBase
         }
         m_BitNum = Utils.GetBitNumOfItemShowTypeList(19000);
         InitInspec();
-        // Awake calls OnEnable directly, and Unity calls OnEnable again itself, so the handlers
-        // may be registered twice. OnDisable removes them in step.
+        // Awake calls OnEnable directly, and Unity calls OnEnable again itself; OnEnable drops any
+        // earlier registration first, so each handler stays registered once.
         OnEnable();
     }
 
     public override void OnEnable()
     {
+        OnDisable();
         CEventManager.Instance.RegisterEvent<int>(EEventType.Event_ConPurchaseUpdate, GetTab);
         CEventManager.Instance.RegisterEvent(EEventType.Event_Event_ConPurchaseUIUpdate, InitAll);
     }

@@ -53,12 +53,14 @@ public class NewFirstRechargePanel : ComponentBase
             InitInspec();
             InitItemList();
 			// Registers the events here as well as in OnEnable, so handlers are in place even if
-			// Awake runs after the component is already enabled.
+			// Awake runs after the component is already enabled; OnEnable drops any earlier
+			// registration first, so each handler stays registered once.
 			this.OnEnable();
 			
         }
         public override void OnEnable()
         {
+            this.OnDisable();
             CEventManager.Instance.RegisterEvent(EEventType.Event_NewFirstSwitchTab, UpdateBtnState);
             CEventManager.Instance.RegisterEvent<bool>(EEventType.Event_NewFirstRechargeUIModelUpdate, UpdateUIModel);
         }
