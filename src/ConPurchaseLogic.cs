@@ -88,21 +88,21 @@ public class ConPurchaseLogic : ComponentBase
         if (m_TimeObj.activeSelf)
         {
             Tab_TimeLimitBag vCurBagData = LimitSpecialDiscountItem.select.data;
-            // Server time is in milliseconds; multiplying by 10000 turns it into DateTime ticks of
-            // 100 ns each.
-            DateTime NowTime = new DateTime(ServerTimeHelper.CurServerTime * 10000);
-            DateTime EngTime = NowTime;
+            // Server time is in milliseconds; multiplying by TicksPerMillisecond turns it into
+            // DateTime ticks of 100 ns each.
+            DateTime NowTime = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
+            DateTime EndTime = NowTime;
 
             if (vCurBagData.OpenType == 1)
             {
-                EngTime = GameManager.gameManager.ServerCfg.ServerOpenDate.Date.AddDays(vCurBagData.OpenServerDay);
+                EndTime = GameManager.gameManager.ServerCfg.ServerOpenDate.Date.AddDays(vCurBagData.OpenServerDay);
             }
 
             // Only hours, minutes and seconds are shown, so whole days left are dropped from the
             // display. Once the end time has passed, the label keeps its last text.
-            if (EngTime > NowTime)
+            if (EndTime > NowTime)
             {
-                TimeSpan vTimeSpan = EngTime - NowTime;
+                TimeSpan vTimeSpan = EndTime - NowTime;
                 m_RTimeLabel.text = StrDictionary.GetClientDictionaryString(123000, vTimeSpan.Hours, vTimeSpan.Minutes, vTimeSpan.Seconds);
             }
         }
@@ -314,7 +314,7 @@ public class ConPurchaseLogic : ComponentBase
     {
         // Gives the number of ticks until the end time; the label is only rebuilt when the seconds
         // value changes, so the string is not built every frame.
-        TimeSpan endTime = GameManager.gameManager.ServerCfg.NewIapGiftEndTime - new DateTime(ServerTimeHelper.CurServerTime * 10000);
+        TimeSpan endTime = GameManager.gameManager.ServerCfg.NewIapGiftEndTime - new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
         if (m_lastSecond != endTime.Seconds)
         {
             string showStr = string.Empty;
