@@ -250,11 +250,11 @@ public class ConPurchaseLogic : ComponentBase
         m_RSkillObj.SetActive(false);
         m_RLItemObj.SetActive(false);
 
-        Tab_RMB tempTab = DataInstance<Tab_RMB>.Instance.GetDataById(vConPurTab.RMBID);
-        if (tempTab != null)
+        Tab_RMB vRmbTab = DataInstance<Tab_RMB>.Instance.GetDataById(vConPurTab.RMBID);
+        if (vRmbTab != null)
         {
             // When the RMB row is missing, the previous tier's payment data stays in place.
-            vRmbData = tempTab;
+            vRmbData = vRmbTab;
         }
 
         NGUITools.HideChildren(m_RItemGrid, itemRoot01, 0);
@@ -266,10 +266,10 @@ public class ConPurchaseLogic : ComponentBase
                 var go = NGUITools.GetChild(m_RItemGrid.gameObject, itemRoot01, m_RItem);
                 go.name = vConPurTab.ItemIdList[i].ToString();
                 UIItemCtrl vItemCtrl = CheckAndAddComp<UIItemCtrl>(go);
-                CItem vC = new CItem();
-                vC.ItemId = vConPurTab.ItemIdList[i];
-                vC.ItemCount = vConPurTab.ItemNumList[i];
-                vItemCtrl.ChangeItem(vC, m_BitNum);
+                CItem vItem = new CItem();
+                vItem.ItemId = vConPurTab.ItemIdList[i];
+                vItem.ItemCount = vConPurTab.ItemNumList[i];
+                vItemCtrl.ChangeItem(vItem, m_BitNum);
                 vItemCtrl.SetBtnOnClickNoneBtnAndNoneGetPath();
                 // Pushes the item forward in z so it draws in front of the preview model.
                 go.transform.localPosition = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y, -1000);
@@ -281,21 +281,21 @@ public class ConPurchaseLogic : ComponentBase
         if (vConPurTab.Type == 1)
         {
             m_RSkillObj.gameObject.SetActive(true);
-            Tab_SkillEx temptab = DataInstance<Tab_SkillEx>.Instance.GetDataById(vConPurTab.ImportantItemId);
-            if (temptab != null)
+            Tab_SkillEx vSkillTab = DataInstance<Tab_SkillEx>.Instance.GetDataById(vConPurTab.ImportantItemId);
+            if (vSkillTab != null)
             {
-                m_RSkillObj.transform.Find("SkillName").GetComponent<UILabel>().text = temptab.Name;
-                m_RSkillObj.GetComponent<UISprite>().spriteName = temptab.Icon;
+                m_RSkillObj.transform.Find("SkillName").GetComponent<UILabel>().text = vSkillTab.Name;
+                m_RSkillObj.GetComponent<UISprite>().spriteName = vSkillTab.Icon;
             }
         }
         else if (vConPurTab.Type == 2)
         {
             m_RLItemObj.gameObject.SetActive(true);
             UIItemCtrl vItemCtrl = CheckAndAddComp<UIItemCtrl>(m_RLItemObj.gameObject);
-            CItem vC = new CItem();
-            vC.ItemId = vConPurTab.ImportantItemId;
-            vC.ItemCount = vConPurTab.ImportantItemNum;
-            vItemCtrl.ChangeItem(vC, m_BitNum);
+            CItem vItem = new CItem();
+            vItem.ItemId = vConPurTab.ImportantItemId;
+            vItem.ItemCount = vConPurTab.ImportantItemNum;
+            vItemCtrl.ChangeItem(vItem, m_BitNum);
             vItemCtrl.SetBtnOnClickNoneBtnAndNoneGetPath();
             vItemCtrl.transform.localPosition = new Vector3(vItemCtrl.transform.localPosition.x, vItemCtrl.transform.localPosition.y, -1000);
         }
@@ -369,25 +369,25 @@ public class ConPurchaseLogic : ComponentBase
     /// </summary>
     private bool CanBuyItemByRefresh(int vCurRMBID)
     {
-        Tab_RMB iter = DataInstance<Tab_RMB>.Instance.GetDataById(vCurRMBID);
+        Tab_RMB vRmbTab = DataInstance<Tab_RMB>.Instance.GetDataById(vCurRMBID);
         bool vCanBuy = true;
         int vRMBCount = -1;
 
         // For a limited refresh type, a negative MDId means there is no counter to check, so the
         // tier is treated as not buyable.
-        if (iter == null)
+        if (vRmbTab == null)
             return false;
 
-        switch (iter.RefreshType)
+        switch (vRmbTab.RefreshType)
         {
             case (int)EGiftRefreshType.RF_DAY:
-                if (iter.MDId >= 0)
+                if (vRmbTab.MDId >= 0)
                 {
-                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)iter.MDId);
-                    int temp = TimeCheckHelp.CheckRefreshTime(vRMBCount / 1000, ERefreshType.Daily);
-                    if (vRMBCount / 100 == temp)
+                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vRmbTab.MDId);
+                    int day = TimeCheckHelp.CheckRefreshTime(vRMBCount / 1000, ERefreshType.Daily);
+                    if (vRMBCount / 100 == day)
                     {
-                        if (vRMBCount % 100 >= iter.LimitValue)
+                        if (vRMBCount % 100 >= vRmbTab.LimitValue)
                         {
                             vCanBuy = false;
                         }
@@ -400,13 +400,13 @@ public class ConPurchaseLogic : ComponentBase
 
                 break;
             case (int)EGiftRefreshType.RF_WEEK:
-                if (iter.MDId >= 0)
+                if (vRmbTab.MDId >= 0)
                 {
-                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)iter.MDId);
+                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vRmbTab.MDId);
                     int week = TimeCheckHelp.CheckRefreshTime(vRMBCount / 1000, ERefreshType.Weekly);
                     if (vRMBCount / 100 == week)
                     {
-                        if (vRMBCount % 100 >= iter.LimitValue)
+                        if (vRMBCount % 100 >= vRmbTab.LimitValue)
                         {
                             vCanBuy = false;
                         }
@@ -419,14 +419,14 @@ public class ConPurchaseLogic : ComponentBase
 
                 break;
             case (int)EGiftRefreshType.RF_MONTH:
-                if (iter.MDId >= 0)
+                if (vRmbTab.MDId >= 0)
                 {
-                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)iter.MDId);
+                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vRmbTab.MDId);
                     int month = TimeCheckHelp.CheckRefreshTime(vRMBCount / 1000, ERefreshType.Month);
 
                     if (vRMBCount / 100 == month)
                     {
-                        if (vRMBCount % 100 >= iter.LimitValue)
+                        if (vRMBCount % 100 >= vRmbTab.LimitValue)
                         {
                             vCanBuy = false;
                         }
@@ -440,10 +440,10 @@ public class ConPurchaseLogic : ComponentBase
             case (int)EGiftRefreshType.RF_ONCEINFINITY:
             // For lifetime limits, the whole stored value is the count.
             case (int)EGiftRefreshType.RF_INFINITY:
-                if (iter.MDId >= 0)
+                if (vRmbTab.MDId >= 0)
                 {
-                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)iter.MDId);
-                    if (vRMBCount >= iter.LimitValue)
+                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vRmbTab.MDId);
+                    if (vRMBCount >= vRmbTab.LimitValue)
                     {
                         vCanBuy = false;
                     }
