@@ -105,19 +105,15 @@ public class NewFirstRechargePanel : ComponentBase
             
             m_Combat = CheckAndAddComp<CombatShow>(this.transform.Find("Combat").gameObject);
             m_GetRedPoint = m_GetBtn.transform.Find("RedPoint").gameObject;
-            UIEventListener.VoidDelegate newHandle;
 
             m_CardShowObj = tList.m_lstGameObj[18];
             m_CardShowSp = tList.m_lstSprite[0];
 
             m_PayBtn.onClick.Add(new EventDelegate(BuyBtnOnclick));
             m_GetBtn.onClick.Add(new EventDelegate(GetBtnOnClick));
-            newHandle = BtnOnClick;
-            UIEventListener.Get(m_Btn1.gameObject).onClick = newHandle;
-            newHandle = BtnOnClick;
-            UIEventListener.Get(m_Btn2.gameObject).onClick = newHandle;
-            newHandle = BtnOnClick;
-            UIEventListener.Get(m_Btn3.gameObject).onClick = newHandle;   
+            UIEventListener.Get(m_Btn1.gameObject).onClick = BtnOnClick;
+            UIEventListener.Get(m_Btn2.gameObject).onClick = BtnOnClick;
+            UIEventListener.Get(m_Btn3.gameObject).onClick = BtnOnClick;   
         }
 
         public void GetTab()
@@ -201,7 +197,6 @@ public class NewFirstRechargePanel : ComponentBase
             tItem.ItemId = ItemId;
             tItem.ItemCount = vTab.GiftJobNum;
             ctrl.ChangeItem(tItem, m_BitNum);
-            ctrl.ChangeItem(tItem, m_BitNum);
             ctrl.SetBtnOnClickNoneBtnAndNoneGetPath();
             addGo.transform.localPosition = new Vector3(0, 0, -1500);
             for (int i = 0; i < vTab.GiftIDList.Count; ++i)
@@ -237,10 +232,10 @@ public class NewFirstRechargePanel : ComponentBase
             bool hasPay;
             bool hasGet;
             // Paid means the total recharge amount has reached the row's Param threshold.
-            hasPay = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= vTab.Param)?true:false;
+            hasPay = GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= vTab.Param;
             // Despite its name, hasGet is true when the day is paid for and its claim bit is still
             // clear, meaning the reward can still be collected.
-            hasGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vTab.MDId) & (1 << ID)) == 0 && hasPay ? true : false;
+            hasGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vTab.MDId) & (1 << ID)) == 0 && hasPay;
             // The claim button is shown but disabled while too few days have passed since the
             // first purchase.
             m_GetBtn.isEnabled = CanGetTodayReward();
@@ -329,8 +324,8 @@ public class NewFirstRechargePanel : ComponentBase
                     int ID = tab.ID % 100 + 1;
                     bool hasPay;
                     bool hasGet;
-                    hasPay = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= tab.Param)?true:false;
-                    hasGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)tab.MDId) & (1 << ID)) == 0 && hasPay ? true : false;
+                    hasPay = GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= tab.Param;
+                    hasGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)tab.MDId) & (1 << ID)) == 0 && hasPay;
                     // A day shows a dot only if its reward is claimable and enough days have
                     // passed, matching the check in CanGetTodayReward for that day.
                     m_BtnRedPoint[i].gameObject.SetActive(hasGet && !(amountDays < i));
