@@ -133,7 +133,7 @@ public class NewFirstRechargePanel : ComponentBase
         {
             if(vTab == null)
                 return;
-            string str = "";
+            string worldSprite = "";
             // The hundreds part of the row ID picks the world banner; for example ID 1702 gives 17
             // and "NewFirstWorld2". Other values leave the sprite name empty.
             int worldID = vTab.ID / 100;
@@ -141,17 +141,17 @@ public class NewFirstRechargePanel : ComponentBase
             {
                 case 16:
                     {
-                        str = "NewFirstWorld1";
+                        worldSprite = "NewFirstWorld1";
                         break;
                     }
                 case 17:
                     {
-                        str = "NewFirstWorld2";
+                        worldSprite = "NewFirstWorld2";
                         break;
                     }
                 case 18:
                     {
-                        str = "NewFirstWorld3";
+                        worldSprite = "NewFirstWorld3";
                         break;
                     }
             }
@@ -183,7 +183,7 @@ public class NewFirstRechargePanel : ComponentBase
             {
                 m_Combat.SetCombat(vTab.Power);
             }
-            m_Sprite2.spriteName = str;
+            m_Sprite2.spriteName = worldSprite;
             // Earlier item slots are hidden and reused by GetChild, so rebuilding on each day
             // switch does not pile up objects.
             NGUITools.HideChildren(m_ItemGrid, itemRoot01);
@@ -224,18 +224,18 @@ public class NewFirstRechargePanel : ComponentBase
                 return;
             // Claim bit for this day: the last two digits of the row ID plus one, so ID 1702 tests
             // bit 3 of the mission flag value.
-            int ID = vTab.ID % 100 + 1;
+            int claimBit = vTab.ID % 100 + 1;
             m_PayBtn.gameObject.SetActive(false);
             m_GetBtn.gameObject.SetActive(false);
             m_HasGotObj.gameObject.SetActive(false);
             m_GetRedPoint.gameObject.SetActive(false);
             bool hasPay;
-            bool hasGet;
+            bool canGet;
             // Paid means the total recharge amount has reached the row's Param threshold.
             hasPay = GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= vTab.Param;
-            // Despite its name, hasGet is true when the day is paid for and its claim bit is still
-            // clear, meaning the reward can still be collected.
-            hasGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vTab.MDId) & (1 << ID)) == 0 && hasPay;
+            // canGet is true when the day is paid for and its claim bit is still clear, meaning the
+            // reward can still be collected.
+            canGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vTab.MDId) & (1 << claimBit)) == 0 && hasPay;
             // The claim button is shown but disabled while too few days have passed since the
             // first purchase.
             m_GetBtn.isEnabled = CanGetTodayReward();
@@ -243,7 +243,7 @@ public class NewFirstRechargePanel : ComponentBase
             {
                 m_PayBtn.gameObject.SetActive(true);
             }
-            else if (hasGet&&CanGetTodayReward())
+            else if (canGet&&CanGetTodayReward())
             {
                 m_GetBtn.gameObject.SetActive(true);
                 m_GetRedPoint.gameObject.SetActive(true);
@@ -266,11 +266,11 @@ public class NewFirstRechargePanel : ComponentBase
         {
             // Server time is in milliseconds and is converted to ticks; FirstRechargeTime is used
             // directly as ticks.
-            var date0 = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
-            var date1 = new DateTime(GameManager.gameManager.PlayerDataPool.FirstRechargeTime);
+            var nowDate = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
+            var firstRechargeDate = new DateTime(GameManager.gameManager.PlayerDataPool.FirstRechargeTime);
 
             // Amount days between two dates
-            int amountDays = (date0.Date - date1.Date).Days;
+            int amountDays = (nowDate.Date - firstRechargeDate.Date).Days;
             if (amountDays < m_CurID)
                 return false;
             return true;
@@ -309,9 +309,9 @@ public class NewFirstRechargePanel : ComponentBase
 
         void SetThreeBtnRedPoint()
         {
-            var date0 = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
-            var date1 = new DateTime(GameManager.gameManager.PlayerDataPool.FirstRechargeTime);
-            int amountDays = (date0.Date - date1.Date).Days;
+            var nowDate = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
+            var firstRechargeDate = new DateTime(GameManager.gameManager.PlayerDataPool.FirstRechargeTime);
+            int amountDays = (nowDate.Date - firstRechargeDate.Date).Days;
 
             Tab_OperationActivityGift tab = null;
             for(int i=0;i<m_BtnRedPoint.Length;++i)
@@ -321,14 +321,14 @@ public class NewFirstRechargePanel : ComponentBase
                 tab = DataInstance<Tab_OperationActivityGift>.Instance.GetDataById(GameManager.gameManager.PlayerDataPool.NewFirstTabID + i);
                 if(tab != null)
                 {
-                    int ID = tab.ID % 100 + 1;
+                    int claimBit = tab.ID % 100 + 1;
                     bool hasPay;
-                    bool hasGet;
+                    bool canGet;
                     hasPay = GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= tab.Param;
-                    hasGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)tab.MDId) & (1 << ID)) == 0 && hasPay;
+                    canGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)tab.MDId) & (1 << claimBit)) == 0 && hasPay;
                     // A day shows a dot only if its reward is claimable and enough days have
                     // passed, matching the check in CanGetTodayReward for that day.
-                    m_BtnRedPoint[i].gameObject.SetActive(hasGet && !(amountDays < i));
+                    m_BtnRedPoint[i].gameObject.SetActive(canGet && !(amountDays < i));
                 }
             }
         }
