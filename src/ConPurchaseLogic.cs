@@ -88,21 +88,21 @@ public class ConPurchaseLogic : ComponentBase
         if (m_TimeObj.activeSelf)
         {
             Tab_TimeLimitBag vCurBagData = LimitSpecialDiscountItem.select.data;
-            // Server time is in milliseconds; multiplying by TicksPerMillisecond turns it into
-            // DateTime ticks of 100 ns each.
-            DateTime NowTime = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
-            DateTime EndTime = NowTime;
+            // Server time is in milliseconds; multiplying by 10000 turns it into DateTime ticks of
+            // 100 ns each.
+            DateTime NowTime = new DateTime(ServerTimeHelper.CurServerTime * 10000);
+            DateTime EngTime = NowTime;
 
             if (vCurBagData.OpenType == 1)
             {
-                EndTime = GameManager.gameManager.ServerCfg.ServerOpenDate.Date.AddDays(vCurBagData.OpenServerDay);
+                EngTime = GameManager.gameManager.ServerCfg.ServerOpenDate.Date.AddDays(vCurBagData.OpenServerDay);
             }
 
             // Only hours, minutes and seconds are shown, so whole days left are dropped from the
             // display. Once the end time has passed, the label keeps its last text.
-            if (EndTime > NowTime)
+            if (EngTime > NowTime)
             {
-                TimeSpan vTimeSpan = EndTime - NowTime;
+                TimeSpan vTimeSpan = EngTime - NowTime;
                 m_RTimeLabel.text = StrDictionary.GetClientDictionaryString(123000, vTimeSpan.Hours, vTimeSpan.Minutes, vTimeSpan.Seconds);
             }
         }
@@ -314,7 +314,7 @@ public class ConPurchaseLogic : ComponentBase
     {
         // Gives the number of ticks until the end time; the label is only rebuilt when the seconds
         // value changes, so the string is not built every frame.
-        TimeSpan endTime = GameManager.gameManager.ServerCfg.NewIapGiftEndTime - new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
+        TimeSpan endTime = GameManager.gameManager.ServerCfg.NewIapGiftEndTime - new DateTime(ServerTimeHelper.CurServerTime * 10000);
         if (m_lastSecond != endTime.Seconds)
         {
             string showStr = string.Empty;
@@ -369,25 +369,25 @@ public class ConPurchaseLogic : ComponentBase
     /// </summary>
     private bool CanBuyItemByRefresh(int vCurRMBID)
     {
-        Tab_RMB vRmbTab = DataInstance<Tab_RMB>.Instance.GetDataById(vCurRMBID);
+        Tab_RMB iter = DataInstance<Tab_RMB>.Instance.GetDataById(vCurRMBID);
         bool vCanBuy = true;
         int vRMBCount = -1;
 
         // For a limited refresh type, a negative MDId means there is no counter to check, so the
         // tier is treated as not buyable.
-        if (vRmbTab == null)
+        if (iter == null)
             return false;
 
-        switch (vRmbTab.RefreshType)
+        switch (iter.RefreshType)
         {
             case (int)EGiftRefreshType.RF_DAY:
-                if (vRmbTab.MDId >= 0)
+                if (iter.MDId >= 0)
                 {
-                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vRmbTab.MDId);
-                    int day = TimeCheckHelp.CheckRefreshTime(vRMBCount / 1000, ERefreshType.Daily);
-                    if (vRMBCount / 100 == day)
+                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)iter.MDId);
+                    int temp = TimeCheckHelp.CheckRefreshTime(vRMBCount / 1000, ERefreshType.Daily);
+                    if (vRMBCount / 100 == temp)
                     {
-                        if (vRMBCount % 100 >= vRmbTab.LimitValue)
+                        if (vRMBCount % 100 >= iter.LimitValue)
                         {
                             vCanBuy = false;
                         }
@@ -400,13 +400,13 @@ public class ConPurchaseLogic : ComponentBase
 
                 break;
             case (int)EGiftRefreshType.RF_WEEK:
-                if (vRmbTab.MDId >= 0)
+                if (iter.MDId >= 0)
                 {
-                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vRmbTab.MDId);
+                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)iter.MDId);
                     int week = TimeCheckHelp.CheckRefreshTime(vRMBCount / 1000, ERefreshType.Weekly);
                     if (vRMBCount / 100 == week)
                     {
-                        if (vRMBCount % 100 >= vRmbTab.LimitValue)
+                        if (vRMBCount % 100 >= iter.LimitValue)
                         {
                             vCanBuy = false;
                         }
@@ -419,14 +419,14 @@ public class ConPurchaseLogic : ComponentBase
 
                 break;
             case (int)EGiftRefreshType.RF_MONTH:
-                if (vRmbTab.MDId >= 0)
+                if (iter.MDId >= 0)
                 {
-                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vRmbTab.MDId);
+                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)iter.MDId);
                     int month = TimeCheckHelp.CheckRefreshTime(vRMBCount / 1000, ERefreshType.Month);
 
                     if (vRMBCount / 100 == month)
                     {
-                        if (vRMBCount % 100 >= vRmbTab.LimitValue)
+                        if (vRMBCount % 100 >= iter.LimitValue)
                         {
                             vCanBuy = false;
                         }
@@ -440,10 +440,10 @@ public class ConPurchaseLogic : ComponentBase
             case (int)EGiftRefreshType.RF_ONCEINFINITY:
             // For lifetime limits, the whole stored value is the count.
             case (int)EGiftRefreshType.RF_INFINITY:
-                if (vRmbTab.MDId >= 0)
+                if (iter.MDId >= 0)
                 {
-                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vRmbTab.MDId);
-                    if (vRMBCount >= vRmbTab.LimitValue)
+                    vRMBCount = GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)iter.MDId);
+                    if (vRMBCount >= iter.LimitValue)
                     {
                         vCanBuy = false;
                     }

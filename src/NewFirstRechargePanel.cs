@@ -224,18 +224,18 @@ public class NewFirstRechargePanel : ComponentBase
                 return;
             // Claim bit for this day: the last two digits of the row ID plus one, so ID 1702 tests
             // bit 3 of the mission flag value.
-            int claimBit = vTab.ID % 100 + 1;
+            int ID = vTab.ID % 100 + 1;
             m_PayBtn.gameObject.SetActive(false);
             m_GetBtn.gameObject.SetActive(false);
             m_HasGotObj.gameObject.SetActive(false);
             m_GetRedPoint.gameObject.SetActive(false);
             bool hasPay;
-            bool canGet;
+            bool hasGet;
             // Paid means the total recharge amount has reached the row's Param threshold.
-            hasPay = GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= vTab.Param;
-            // canGet is true when the day is paid for and its claim bit is still clear, meaning the
-            // reward can still be collected.
-            canGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vTab.MDId) & (1 << claimBit)) == 0 && hasPay;
+            hasPay = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= vTab.Param)?true:false;
+            // Despite its name, hasGet is true when the day is paid for and its claim bit is still
+            // clear, meaning the reward can still be collected.
+            hasGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)vTab.MDId) & (1 << ID)) == 0 && hasPay ? true : false;
             // The claim button is shown but disabled while too few days have passed since the
             // first purchase.
             m_GetBtn.isEnabled = CanGetTodayReward();
@@ -243,7 +243,7 @@ public class NewFirstRechargePanel : ComponentBase
             {
                 m_PayBtn.gameObject.SetActive(true);
             }
-            else if (canGet&&CanGetTodayReward())
+            else if (hasGet&&CanGetTodayReward())
             {
                 m_GetBtn.gameObject.SetActive(true);
                 m_GetRedPoint.gameObject.SetActive(true);
@@ -266,11 +266,11 @@ public class NewFirstRechargePanel : ComponentBase
         {
             // Server time is in milliseconds and is converted to ticks; FirstRechargeTime is used
             // directly as ticks.
-            var nowDate = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
-            var firstRechargeDate = new DateTime(GameManager.gameManager.PlayerDataPool.FirstRechargeTime);
+            var date0 = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
+            var date1 = new DateTime(GameManager.gameManager.PlayerDataPool.FirstRechargeTime);
 
             // Amount days between two dates
-            int amountDays = (nowDate.Date - firstRechargeDate.Date).Days;
+            int amountDays = (date0.Date - date1.Date).Days;
             if (amountDays < m_CurID)
                 return false;
             return true;
@@ -309,9 +309,9 @@ public class NewFirstRechargePanel : ComponentBase
 
         void SetThreeBtnRedPoint()
         {
-            var nowDate = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
-            var firstRechargeDate = new DateTime(GameManager.gameManager.PlayerDataPool.FirstRechargeTime);
-            int amountDays = (nowDate.Date - firstRechargeDate.Date).Days;
+            var date0 = new DateTime(ServerTimeHelper.CurServerTime * TimeSpan.TicksPerMillisecond);
+            var date1 = new DateTime(GameManager.gameManager.PlayerDataPool.FirstRechargeTime);
+            int amountDays = (date0.Date - date1.Date).Days;
 
             Tab_OperationActivityGift tab = null;
             for(int i=0;i<m_BtnRedPoint.Length;++i)
@@ -321,14 +321,14 @@ public class NewFirstRechargePanel : ComponentBase
                 tab = DataInstance<Tab_OperationActivityGift>.Instance.GetDataById(GameManager.gameManager.PlayerDataPool.NewFirstTabID + i);
                 if(tab != null)
                 {
-                    int claimBit = tab.ID % 100 + 1;
+                    int ID = tab.ID % 100 + 1;
                     bool hasPay;
-                    bool canGet;
-                    hasPay = GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= tab.Param;
-                    canGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)tab.MDId) & (1 << claimBit)) == 0 && hasPay;
+                    bool hasGet;
+                    hasPay = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById(EMissionDataId.EMD_TotalRMBRechargeMoney) >= tab.Param)?true:false;
+                    hasGet = (GameManager.gameManager.MissionManager.Missions.GetMissionDataById((EMissionDataId)tab.MDId) & (1 << ID)) == 0 && hasPay ? true : false;
                     // A day shows a dot only if its reward is claimable and enough days have
                     // passed, matching the check in CanGetTodayReward for that day.
-                    m_BtnRedPoint[i].gameObject.SetActive(canGet && !(amountDays < i));
+                    m_BtnRedPoint[i].gameObject.SetActive(hasGet && !(amountDays < i));
                 }
             }
         }
