@@ -26,17 +26,16 @@ namespace Shark
         private DataInstance()
         {
             string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Tables", typeof(T).Name.Substring(4) + ".txt"));
-            string[] names = lines[0].Split('\t');
+            FieldInfo[] fields = lines[0].Split('\t').Select(name => typeof(T).GetField(name)).ToArray();
             for (int i = 1; i < lines.Length; i++)
             {
                 if (lines[i].Length == 0)
                     continue;
                 string[] cells = lines[i].Split('\t');
                 T row = new T();
-                for (int j = 0; j < names.Length; j++)
+                for (int j = 0; j < fields.Length; j++)
                 {
-                    FieldInfo field = typeof(T).GetField(names[j]);
-                    field.SetValue(row, Parse(field.FieldType, cells[j]));
+                    fields[j].SetValue(row, Parse(fields[j].FieldType, cells[j]));
                 }
                 ListData.Add(row);
                 m_dataById[int.Parse(cells[0])] = row;
